@@ -70,16 +70,17 @@ namespace PhoneStandIn
                 foreach (DispatcherTimer timer in Timers.ToArray())
                     if (!ended && Timers.Contains(timer) && timer.due <= DateTime.Now)
                         Guard(timer.OnTick);
-                string now = Screen();
-                if (now != shown)
-                    output.Write(shown = now);
+                string showing = Screen();
+                if (showing != shown)
+                    output.Write(shown = showing);
                 if (ended)
                     break;
 
                 TimeSpan pause = Timers.Count > 0 ? Timers.Min(timer => timer.due) - DateTime.Now : TimeSpan.FromMilliseconds(50);
                 pause = TimeSpan.FromMilliseconds(Math.Max(1, Math.Ceiling(pause.TotalMilliseconds)));
-                if (DateTime.Now < waitUntil)
-                    Thread.Sleep(pause < waitUntil - DateTime.Now ? pause : waitUntil - DateTime.Now);
+                TimeSpan waiting = waitUntil - DateTime.Now;
+                if (waiting > TimeSpan.Zero)
+                    Thread.Sleep(pause < waiting ? pause : waiting);
                 else if (lines.TryTake(out string line, pause))
                 {
                     waitUntil = Do(line);

@@ -21,8 +21,8 @@ namespace SpeedUp
 
             string txt = MaxPoints.Text.Trim();
             int x;
-            // TryParse accepts any Int32, including zero and negatives, after trimming.
-            bool avail = Int32.TryParse(txt, out x);
+            // Only a target above zero can be reached by scores that start at 0.
+            bool avail = Int32.TryParse(txt, out x) && x > 0;
 
             // The name fields are cleared on focus, so a player who leaves one empty gets the
             // default name.

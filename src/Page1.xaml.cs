@@ -78,9 +78,9 @@ namespace SpeedUp
         }
 
         public void updateScore() {
-            // The winner is found by name, so the credited player depends on p1_name and p2_name
-            // matching what the click handlers stored.
-            if (whoTouchedFirst.Equals(p1_name))
+            // The click handlers store which button was tapped first, not the player's name, so
+            // two players with the same name are still told apart.
+            if (whoTouchedFirst.Equals("P1"))
             {
                 int score = Int32.Parse(P1Score.Text);
                 score++;
@@ -146,7 +146,7 @@ namespace SpeedUp
 
             if (canTouchButtons)
             {
-                whoTouchedFirst = p1_name;
+                whoTouchedFirst = "P1";
                 canTouchButtons = false;
                 brush = (SolidColorBrush) P1Button.Background;
                 brush.Color = Colors.Black;
@@ -156,7 +156,7 @@ namespace SpeedUp
                 checkWinner();
                 // Restarting the clock here begins the next random pause.
                 startTime = DateTime.Now;
-                timeToNextShot = rnd.Next(1000, 8000);
+                timeToNextShot = rnd.Next(500, 4000);
                 canTouchButtons = false;
                 whoTouchedFirst = null;
             }
@@ -182,7 +182,7 @@ namespace SpeedUp
 
             if (canTouchButtons)
             {
-                whoTouchedFirst = p2_name;
+                whoTouchedFirst = "P2";
                 canTouchButtons = false;
                 brush = (SolidColorBrush) P1Button.Background;
                 brush.Color = Colors.Black;
@@ -227,6 +227,8 @@ namespace SpeedUp
         protected override void OnBackKeyPress(System.ComponentModel.CancelEventArgs e)
         {
             this.closeGame();
+            // The page goes back itself, so the frame's own back navigation is cancelled.
+            e.Cancel = true;
             base.NavigationService.GoBack();
         }
 
